@@ -91,15 +91,15 @@ public class InAppPurchases : Singleton<InAppPurchases> {
 				GoogleAnalytics.LogEvent(Constants.GA_CATEGORY_IAP,Constants.GA_ACTION_TYPE_IAP_SUCCESS,SKU_PURCHASE_EVERYTHING,0);
 
 				foreach (string key in GameManager.Instance.vinylsDictionary.Keys) {
-					GameManager.Instance.vinylsDictionary[key].isLocked = true;
+					GameManager.Instance.vinylsDictionary[key].isLocked = false;
 				}
 				
 				foreach (string key in GameManager.Instance.colorsDictionary.Keys) {
-					GameManager.Instance.colorsDictionary[key].isLocked = true;
+					GameManager.Instance.colorsDictionary[key].isLocked = false;
 				}
 				
 				foreach (string key in GameManager.Instance.carsDictionary.Keys) {
-					GameManager.Instance.carsDictionary[key].isLocked = true;
+					GameManager.Instance.carsDictionary[key].isLocked = false;
 				}
 				
 				break;

@@ -8,8 +8,9 @@ public class MainMenuPanel : BasePanel {
 
 	void Start() {
 		GoogleAnalytics.LogScreenView ("MainMenu Screen");
-		// Icons follow the global listener volume, so a mute set earlier still shows when the menu
-		// is rebuilt.
+		// Icons and the button's state follow the global listener volume, so a mute set earlier
+		// still shows when the menu is rebuilt and the next tap unmutes.
+		isPressed = AudioListener.volume != 0f;
 		if (AudioListener.volume == 0f) {
 			soundOff.SetActive (true);
 			soundOn.SetActive (false);

@@ -87,5 +87,7 @@ public class StorePanel : BasePanel {
 	}
 		
 	public void OnRestoreButtonClicked(){
+		Singleton<SoundManager>.Instance.PlayButtonSound();
+		Singleton<InAppPurchases>.Instance.restorePurchases ();
 	}
 }

@@ -1,0 +1,5 @@
+/// <summary>
+/// The player, as GameManager holds it.
+/// </summary>
+public class Player {
+}
