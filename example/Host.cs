@@ -201,6 +201,7 @@ public static class Host {
 		bonus.DBitemsCount = 9;
 		Add<Camera>("Main Camera", null, true, "MainCamera").orthographicSize = 250f;
 
+		bodyMaterials = PerCar(i => new Material { name = "car" + i + "Body" });
 		var prefabs = new BasePanel[Enum.GetValues<GameState>().Length];
 		BuildMainMenu(prefabs);
 		BuildSelection(prefabs);
@@ -369,7 +370,7 @@ public static class Host {
 	}
 
 	// One material per car, shared by the decoration screen and the final photo.
-	static readonly Material[] bodyMaterials = PerCar(i => new Material { name = "car" + i + "Body" });
+	static Material[] bodyMaterials;
 
 	static void BuildVinyl(BasePanel[] prefabs) {
 		CarVinylPanel vinyl = Panel<CarVinylPanel>(prefabs, GameState.CarVinylPanel, false);
