@@ -236,8 +236,8 @@ public static class Host {
 		UIProgressBar progressBar = Add<UIProgressBar>("progressBar", root);
 		GameObject[] cars = PerCar(i => Node("car" + i, root, false));
 		GameObject Part(int car, string name, bool active = true) { return Node(name, cars[car], active); }
-		GameObject[] Targets(GameObject parent, string tag, int count) {
-			return Enumerable.Range(0, count).Select(i => { GameObject t = Node(tag + i, parent, true, tag); t.AddComponent<BoxCollider>(); return t; }).ToArray();
+		void Targets(GameObject parent, string tag, int count) {
+			for (int i = 0; i < count; i++) Node(tag + i, parent, true, tag).AddComponent<BoxCollider>();
 		}
 		foreach (GameObject car in cars) {
 			GameObject shampooArea = Node("shampooArea", car, true, "Shampoo");

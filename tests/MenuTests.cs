@@ -29,6 +29,19 @@ public class MenuTests : GameTest {
 	}
 
 	[Fact]
+	public void WithoutTheInventoryTheBillerIsSwitchedOff() {
+		string folder = Resources.folder;
+		Resources.folder = System.IO.Path.GetTempPath();
+		try {
+			Host.Build();
+		} finally {
+			Resources.folder = folder;
+		}
+		Assert.Contains("You must define your purchasable inventory", Printed());
+		Assert.False(PlayerLoop.Objects.Single(go => go.name == "InAppPurchases").activeSelf);
+	}
+
+	[Fact]
 	public void ASecondGameManagerDestroysItself() {
 		GameManager first = Game;
 		new GameObject("GameManager") { tag = "GameManager" }.AddComponent<GameManager>();
