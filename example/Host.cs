@@ -94,8 +94,7 @@ public static class Host {
 		foreach (Component c in go.GetComponents<Component>()) {
 			if (c is UILabel label) text.Append(" \"" + label.text + "\"");
 			if (c is UITexture texture) text.Append(" [" + (texture.mainTexture == null ? "no texture" : texture.mainTexture.name) + " " + texture.width + "x" + texture.height + "]");
-			if (c is UIWidget widget && widget.color.a < 1f) text.Append(" alpha " + widget.color.a);
-			if (c is UIWidget tinted && tinted.color.r < 1f) text.Append(" grey");
+			if (c is UIWidget widget) text.Append((widget.color.a < 1f ? " alpha " + widget.color.a : "") + (widget.color.r < 1f ? " grey" : ""));
 			if (c is UITexture { material: not null } tex && tex.material.GetFloat("_Sat") != 0f) text.Append(" " + Material(tex.material));
 			if (c is UIProgressBar bar) text.Append(" progress " + bar.value);
 			if (c is UIButton { isEnabled: false }) text.Append(" disabled");
@@ -235,34 +234,34 @@ public static class Host {
 		GameObject root = washing.gameObject;
 		UIProgressBar progressBar = Add<UIProgressBar>("progressBar", root);
 		GameObject[] cars = PerCar(i => Node("car" + i, root, false));
-		GameObject Part(int car, string name, bool active = true) { return Node(name, cars[car], active); }
-		void Targets(GameObject parent, string tag, int count) {
+		GameObject Part(int car, string name, bool active = true, string tag = "Untagged") { return Node(name, cars[car], active, tag); }
+		GameObject Targets(GameObject parent, string tag, int count) {
 			for (int i = 0; i < count; i++) Node(tag + i, parent, true, tag).AddComponent<BoxCollider>();
+			return parent;
+		}
+		GameObject SoapPatch(int car, string name, string tag) {
+			GameObject patch = Part(car, name, true, tag);
+			patch.AddComponent<UITexture>().alpha = 0f;
+			patch.AddComponent<BoxCollider>();
+			return patch;
+		}
+		GameObject Painted(GameObject go) {
+			go.AddComponent<MeshRenderer>();
+			go.With<MobilePaint>(false);
+			return go;
 		}
 		foreach (GameObject car in cars) {
 			GameObject shampooArea = Node("shampooArea", car, true, "Shampoo");
 			shampooArea.AddComponent<BoxCollider>();
 			shampooArea.With<TweenAlpha>(false);
-			GameObject soap = Node("soap", car, true, "Soap");
-			soap.AddComponent<UITexture>().alpha = 0f;
-			soap.AddComponent<BoxCollider>();
-			foreach (string wheel in new[] { "FWheelSoap", "RWheelSoap" }) {
-				GameObject soapOnWheel = Node(wheel, car, true, wheel);
-				soapOnWheel.AddComponent<UITexture>().alpha = 0f;
-				soapOnWheel.AddComponent<MeshRenderer>();
-				soapOnWheel.AddComponent<BoxCollider>();
-				soapOnWheel.With<MobilePaint>(false);
-			}
-			GameObject foam = Node("foam", car, false);
-			foam.AddComponent<UITexture>();
-			foam.AddComponent<MeshRenderer>();
-			foam.With<MobilePaint>(false);
-			Targets(Node("hoseColliders", car, false), "HoseCol", 33);
-			Targets(Node("tyreFoamContainer", car, false), "Tyres", 12);
 		}
-		// Parts by their place under each car, in the order made above.
-		GameObject[] CarPart(int child) { return PerCar(i => cars[i].transform.GetChild(child).gameObject); }
-		GameObject[] soaps = CarPart(1), fWheels = CarPart(2), rWheels = CarPart(3), foams = CarPart(4), hoseColliders = CarPart(5), tyreFoamContainers = CarPart(6);
+		GameObject[] soaps = PerCar(i => SoapPatch(i, "soap", "Soap"));
+		GameObject[] fWheels = PerCar(i => Painted(SoapPatch(i, "FWheelSoap", "FWheelSoap")));
+		GameObject[] rWheels = PerCar(i => Painted(SoapPatch(i, "RWheelSoap", "RWheelSoap")));
+		GameObject[] foams = PerCar(i => Painted(Part(i, "foam", false)));
+		foreach (GameObject foam in foams) foam.AddComponent<UITexture>();
+		GameObject[] hoseColliders = PerCar(i => Targets(Part(i, "hoseColliders", false), "HoseCol", 33));
+		GameObject[] tyreFoamContainers = PerCar(i => Targets(Part(i, "tyreFoamContainer", false), "Tyres", 12));
 		washing.cars = cars;
 		washing.foamTex = foams.Select(f => f.GetComponent<UITexture>()).ToArray();
 		washing.mobileFoamTex = foams;

@@ -1,7 +1,6 @@
 // Stand-in for NGUI, the UI library: widgets keep their values and tweens run in game time;
 // nothing is drawn.
 using System;
-using System.Linq;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
@@ -142,7 +141,7 @@ public static class NGUITools {
 
 	/// <summary>Sends the message to every active GameObject.</summary>
 	public static void Broadcast(string funcName) {
-		foreach (GameObject go in PlayerLoop.Objects.Where(go => go.activeInHierarchy)) go.SendMessage(funcName);
+		foreach (GameObject go in PlayerLoop.Active()) go.SendMessage(funcName);
 	}
 
 	/// <summary>Both bounds are included.</summary>

@@ -30,7 +30,7 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static T FindObjectOfType<T>() where T : Object {
-			return PlayerLoop.Active().SelectMany(go => go.components).OfType<T>().FirstOrDefault(c => !c.destroyed);
+			return PlayerLoop.Active().SelectMany(go => go.components).OfType<T>().FirstOrDefault();
 		}
 
 		/// <summary>
@@ -45,11 +45,11 @@ namespace UnityEngine {
 				if (pair.Key is Transform transform) {
 					((Transform)pair.Value).localPosition = transform.localPosition;
 					((Transform)pair.Value).localScale = transform.localScale;
-				}
-				if (!(pair.Key is Component) || pair.Key is Transform) continue;
-				for (Type type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType) {
-					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsInitOnly)) {
-						field.SetValue(pair.Value, MapValue(field.GetValue(pair.Key), map));
+				} else if (pair.Key is Component) {
+					for (Type type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType) {
+						foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsInitOnly)) {
+							field.SetValue(pair.Value, MapValue(field.GetValue(pair.Key), map));
+						}
 					}
 				}
 			}

@@ -90,7 +90,7 @@ public class CarTests : GameTest {
 	public void FinalPhotoPlaysItsSoundsAdsAndButtons() {
 		int mark = Mark;
 		Play(ToSelection);
-		PlayScript(ToFinalPhoto);
+		Play(ToFinalPhoto);
 		FinalPhotoPanel photo = Active<FinalPhotoPanel>();
 		Assert.True(photo.cars[1].activeSelf);
 		Assert.True(photo.lockNextButton.activeSelf && !photo.unlockNextButton.activeSelf);
@@ -108,7 +108,7 @@ public class CarTests : GameTest {
 		Assert.Contains("Chartboost: more apps", Printed(mark));
 		Play("tap FinalPhotoPanel OnNextCharacterButtonClicked");
 		Assert.Equal(GameState.SelectionScene, Top);
-		PlayScript(ToFinalPhoto);
+		Play(ToFinalPhoto);
 		mark = Mark;
 		Play("wait 5.1");
 		Assert.Contains("Chartboost: interstitial", Printed(mark));
@@ -120,7 +120,7 @@ public class CarTests : GameTest {
 	[Fact]
 	public void TheLockedNextButtonOffersCar4ThenCar5() {
 		Play(ToSelection);
-		PlayScript(ToFinalPhoto);
+		Play(ToFinalPhoto);
 		Play("tap FinalPhotoPanel PLayAgainLockedButton");
 		Assert.Equal("Car4", Active<WatchVideoPopup>().itemToUnloclText.text);
 		Play("tap WatchVideoPopup OnWatchVideoButtonClicked");
@@ -129,14 +129,14 @@ public class CarTests : GameTest {
 		Assert.Equal("Car5", Active<WatchVideoPopup>().itemToUnloclText.text);
 		Assert.Equal("car5Frame", Active<WatchVideoPopup>().itemToUnlockTexture.mainTexture.name);
 		Play("tap WatchVideoPopup OnWatchVideoButtonClicked", "wait 7", "tap FinalPhotoPanel OnNextCharacterButtonClicked");
-		PlayScript(ToFinalPhoto);
+		Play(ToFinalPhoto);
 		Assert.True(Active<FinalPhotoPanel>().unlockNextButton.activeSelf);
 	}
 
 	[Fact]
 	public void ViewportCameraFollowsTheCornersAndTurnsOffWhileTheyAreHidden() {
 		Play(ToSelection);
-		PlayScript(ToFinalPhoto);
+		Play(ToFinalPhoto);
 		UIViewport viewport = Active<UIViewport>();
 		Camera camera = viewport.GetComponent<Camera>();
 		Assert.Equal(new Rect(0.1f, 0.2f, 0.4f, 0.6f).ToString(), camera.rect.ToString());

@@ -37,7 +37,5 @@ public abstract class GameTest : IDisposable {
 	protected static bool LockShown(GameObject button) { return button.transform.GetChild(0).gameObject.activeSelf; }
 
 	protected const string ToSelection = "tap MainMenuPanel OnPlayButtonClicked";
-	protected const string ToFinalPhoto = "tap SelectionScreenPanel OnCar1Clicked 1\ntap CarWashingPanel OnNextButtonClicked\ntap CarVinylPanel OnNextButtonClicked";
-
-	protected static void PlayScript(string script) { Play(script.Split('\n')); }
+	protected static readonly string[] ToFinalPhoto = { "tap SelectionScreenPanel OnCar1Clicked 1", "tap CarWashingPanel OnNextButtonClicked", "tap CarVinylPanel OnNextButtonClicked" };
 }

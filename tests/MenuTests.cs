@@ -78,7 +78,7 @@ public class MenuTests : GameTest {
 		Assert.Equal(new[] { false, false, true, true, true, true }, Active<SelectionScreenPanel>().carsInGrid.Select(LockShown));
 		Play("wait 4");
 		Assert.DoesNotContain("interstitial", Printed(mark));
-		PlayScript(ToFinalPhoto);
+		Play(ToFinalPhoto);
 		Play("tap FinalPhotoPanel OnNextCharacterButtonClicked", "wait 2.9");
 		mark = Mark;
 		Play("wait 0.2");

@@ -70,7 +70,7 @@ public class UnlockTests : GameTest {
 		Assert.Equal("buyButtonGreyed", Active<StorePanel>().buyButton.GetComponent<UITexture>().mainTexture.name);
 		Play("tap StorePanel OnCloseButtonClicked", ToSelection);
 		Assert.False(AdvertisementManager.Instance.isBannerShown);
-		PlayScript(ToFinalPhoto);
+		Play(ToFinalPhoto);
 		Play("wait 11");
 		Assert.DoesNotContain("interstitial", Printed(mark));
 	}
