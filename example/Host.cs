@@ -406,6 +406,7 @@ public static class Host {
 		CongratzPopup congratulations = Panel<CongratzPopup>(prefabs, GameState.Congratulations, true);
 		congratulations.imageHolder = Add<UITexture>("picture", congratulations.gameObject);
 		congratulations.imageName = Add<UILabel>("name", congratulations.gameObject);
+		congratulations.gameObject.AddComponent<UIWidget>();
 		congratulations.gameObject.With<TweenAlpha>(false);
 
 		StorePanel store = Panel<StorePanel>(prefabs, GameState.Store, true);

@@ -105,7 +105,7 @@ public class InAppPurchases : Singleton<InAppPurchases> {
 				break;
 			}
 
-		NGUITools.Broadcast("InitializeItems");
+		NGUITools.Broadcast("UpdateUIChanges");
 		AdvertisementManager.Instance.SetAdsFreeModeEnabled ();
 		AdvertisementManager.Instance.HideBannerAd ();
 		EmitShineParticles.Instance.EmitTheParticles ();

@@ -21,5 +21,8 @@ namespace ChartboostSDK {
 			Console.WriteLine("Chartboost: rewarded video at " + location);
 			didCompleteRewardedVideo?.Invoke(location, 1);
 		}
+
+		/// <summary>A new start forgets the earlier scenes' subscribers.</summary>
+		internal static void Reset() { didCompleteRewardedVideo = null; }
 	}
 }

@@ -46,6 +46,7 @@ namespace UnityEngine {
 					((Transform)pair.Value).localPosition = transform.localPosition;
 					((Transform)pair.Value).localScale = transform.localScale;
 				} else if (pair.Key is Component) {
+					if (pair.Key is Behaviour behaviour) ((Behaviour)pair.Value).enabled = behaviour.enabled;
 					for (Type type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType) {
 						foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsInitOnly)) {
 							field.SetValue(pair.Value, MapValue(field.GetValue(pair.Key), map));
@@ -467,6 +468,7 @@ namespace UnityEngine {
 			Input.pressed = KeyCode.None;
 			PlayerPrefs.Reload();
 			Unibiller.Reset();
+			ChartboostSDK.Chartboost.Reset();
 		}
 
 		/// <summary>Runs Awake once on each behaviour that is now active in the tree.</summary>

@@ -15,7 +15,9 @@ public class UnlockTests : GameTest {
 		CongratzPopup congratulations = Active<CongratzPopup>();
 		Assert.Equal("Car4", congratulations.imageName.text);
 		Assert.Equal((180, 120), (congratulations.imageHolder.width, congratulations.imageHolder.height));
-		Play("wait 5.5");
+		Play("wait 4.5");
+		Assert.Equal(1f, congratulations.GetComponent<TweenAlpha>().value);
+		Play("wait 1");
 		Assert.True(congratulations.GetComponent<TweenAlpha>().value < 1f);
 		Play("wait 1");
 		Assert.Equal(GameState.SelectionScene, Top);
@@ -51,14 +53,14 @@ public class UnlockTests : GameTest {
 
 	[Fact]
 	public void UnlockEverythingIsRefusedUnpaidAndWhenPaidUnlocksAllAndStopsTheAds() {
-		Play(ToSelection, "tap SelectionScreenPanel OnCar3Clicked 3", "tap WatchVideoPopup OnUnlockEverythingClicked", "wait 0.1");
+		Play("tap MainMenuPanel OnClickStore", "tap StorePanel OnUnlockEverythingClicked", "wait 0.1");
 		Assert.Contains("Unibill OnPurchaseFailed : iap_all_g92", Printed());
 		Assert.True(Game.carsDictionary["3"].isLocked);
 		Assert.False(Game.isItemsPurchased);
-		Play("back", "tap MainMenuPanel OnClickStore");
 		Unibiller.answersPaid = true;
-		Play("tap StorePanel OnUnlockEverythingClicked", "wait 0.1");
+		Play(ToSelection, "tap SelectionScreenPanel OnCar3Clicked 3", "tap WatchVideoPopup OnUnlockEverythingClicked", "wait 0.1");
 		Assert.Equal(GameState.StoreCongratsPopup, Top);
+		Assert.DoesNotContain(Active<SelectionScreenPanel>().carsInGrid, LockShown);
 		Assert.DoesNotContain(Game.carsDictionary.Values.Concat(Game.vinylsDictionary.Values).Concat(Game.colorsDictionary.Values), item => item.isLocked);
 		Assert.True(InAppPurchases.Instance.EverythingUnlocked);
 		Host.Build();
