@@ -46,8 +46,9 @@ namespace UnityEngine {
 					((Transform)pair.Value).localPosition = transform.localPosition;
 					((Transform)pair.Value).localScale = transform.localScale;
 				} else if (pair.Key is Component) {
-					if (pair.Key is Behaviour behaviour) ((Behaviour)pair.Value).enabled = behaviour.enabled;
-					for (Type type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType) {
+					// Every field, Behaviour.enabled too, but not MonoBehaviour's run state: a clone wakes and starts anew.
+					for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType) {
+						if (type == typeof(MonoBehaviour)) continue;
 						foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsInitOnly)) {
 							field.SetValue(pair.Value, MapValue(field.GetValue(pair.Key), map));
 						}
