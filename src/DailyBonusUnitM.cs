@@ -98,8 +98,8 @@ public class DailyBonusUnitM : MonoBehaviour {
 			Invoke("PushCongratsPopup",2);
 			//Schedules next notification
 			if(dailyBonusItemUnlockIndex < DBitemsCount-1) {
-				ScheduleDailyBonusNotification("Congratulations","You have just unlocked "+itemsName[dailyBonusItemUnlockIndex]+ 
-				                               			" Play "+Constants.GAME_NAME+" daily to unlock more items",hoursSlots[dailyBonusItemUnlockIndex]);
+				ScheduleDailyBonusNotification("Congratulations","You have just unlocked "+itemsName[dailyBonusItemUnlockIndex+1]+ 
+				                               			" Play "+Constants.GAME_NAME+" daily to unlock more items",hoursSlots[dailyBonusItemUnlockIndex+1]);
 			}
 
 			dailyBonusItemUnlockIndex++;

@@ -65,7 +65,7 @@ public class StorePanel : BasePanel {
 	{
 		Singleton<SoundManager>.Instance.PlayButtonSound();
 		GameNavigationController.Instance.PopMenu ();
-		if (categoriesList [2].isLocked) {
+		if (categoriesList.Count > 2 && categoriesList [2].isLocked) {
 			Singleton<InAppPurchases>.Instance.itemToUnlockText = "Bacons Category";
 			Singleton<InAppPurchases>.Instance.itemToUnlockTexture = itemsTextures[2];
 			Singleton<InAppPurchases>.Instance.itemToUnlock=categoriesList[2];

@@ -100,6 +100,9 @@ public class UnlockTests : GameTest {
 		Assert.True(Game.carsDictionary["5"].isLocked);
 		Play("tap StorePanel OnCloseButtonClicked");
 		Assert.Equal(GameState.MainMenu, Top);
+		Play("tap MainMenuPanel OnClickStore", "tap StorePanel OnCategoryThreeClicked");
+		Assert.Equal(GameState.MainMenu, Top);
+		Assert.DoesNotContain("rewarded video", Printed(mark));
 	}
 
 	[Fact]
@@ -109,7 +112,7 @@ public class UnlockTests : GameTest {
 		int mark = Mark;
 		Host.Build();
 		Assert.False(Game.vinylsDictionary["3"].isLocked);
-		Assert.Contains("Notification", Printed(mark));
+		Assert.Contains("You have just unlocked Color3 Play", Printed(mark));
 		Play("wait 2");
 		Assert.Equal(GameState.Congratulations, Top);
 		Assert.Equal("Vinyl3", Active<CongratzPopup>().imageName.text);
