@@ -128,10 +128,10 @@ public class Brush : MonoBehaviour
 		SoundManager.Instance.StopInGameLoop ();
 		EmitShineParticles.Instance.EmitTheParticles ();
 		// The one-second delay matches the return tween before the hose is re-enabled.
-		Invoke ("OnSpongeFinished", 1f);
+		Invoke ("OnBrushFinished", 1f);
 	}
 
-	void OnSpongeFinished()
+	void OnBrushFinished()
 	{
 		hoseButton.gameObject.GetComponent<UITexture>().color = Color.white;
 		hoseParent.GetComponent<BoxCollider> ().enabled = true;

@@ -102,7 +102,7 @@ public class Hose : MonoBehaviour
 				colCounter = 0;
 				SoundManager.Instance.StopInGameLoop ();
 				EmitShineParticles.Instance.EmitTheParticles ();
-				Invoke ("OnShampooFinished", 1f);
+				Invoke ("OnBodyRinseFinished", 1f);
 			}
 		}
 
@@ -161,7 +161,7 @@ public class Hose : MonoBehaviour
 	/// <summary>
 	/// After the body rinse, unlocks the brush and shows the tyre foam it scrubs.
 	/// </summary>
-	void OnShampooFinished()
+	void OnBodyRinseFinished()
 	{
 		brushButton.gameObject.GetComponent<UITexture>().color = Color.white;
 		brushParent.GetComponent<BoxCollider> ().enabled = true;

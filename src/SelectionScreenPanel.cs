@@ -23,22 +23,22 @@ public class SelectionScreenPanel : BasePanel {
 
 	public void InitializeCarsArray() {
 		Debug.Log (Singleton<GameManager>.Instance.carsDictionary ["6"].isLocked);
-		int validIndex = 0;
-		// validIndex advances for every key, locked or not. Slot n therefore matches the nth key
+		int slotIndex = 0;
+		// slotIndex advances for every key, locked or not. Slot n therefore matches the nth key
 		// in the dictionary's enumeration, and carsInGrid needs at least as many slots as there
 		// are keys.
 		foreach (string key in Singleton<GameManager>.Instance.carsDictionary.Keys) {
 			if (!Singleton<GameManager>.Instance.carsDictionary [key].isLocked) {
 				// Locked cars keep child 0 active and are left in their scene state. Only unlocked
 				// cars are changed here.
-				carsInGrid[validIndex].transform.GetChild(0).gameObject.SetActive(false);
+				carsInGrid[slotIndex].transform.GetChild(0).gameObject.SetActive(false);
 				// LastCarPlayed is only ever set here, never cleared.
 				if (!Singleton<GameManager>.Instance.carsDictionary ["6"].isLocked) {
 					Singleton<GameManager>.Instance.LastCarPlayed = true;
 				}
-				carsInGrid [validIndex].gameObject.SetActive (true);
+				carsInGrid [slotIndex].gameObject.SetActive (true);
 			}
-			validIndex++;
+			slotIndex++;
 
 		}
 	}
