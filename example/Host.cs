@@ -197,7 +197,7 @@ public static class Host {
 		bonus.itemsName = new[] { "Vinyl3", "Color3", "Vinyl4", "Color4", "Vinyl5", "Color5", "Color6", "Color7", "Vinyl6" };
 		bonus.itemsTextures = bonus.itemsName.Select(n => Picture(n, 580, 300)).ToArray();
 		bonus.hoursSlots = bonus.itemsName.Select(n => 24).ToArray();
-		bonus.DBitemsCount = 9;
+		bonus.DBitemsCount = bonus.itemsName.Length;
 		Add<Camera>("Main Camera", null, true, "MainCamera").orthographicSize = 250f;
 
 		bodyMaterials = PerCar(i => new Material { name = "car" + i + "Body" });

@@ -75,8 +75,7 @@ public class Sponge : MonoBehaviour
 			{
 				// The shampoo area must still be active here; FindWithTag returns only active
 				// objects.
-				var shampoo = GameObject.FindWithTag ("Shampoo");
-				shampoo.SetActive (false);
+				GameObject.FindWithTag ("Shampoo").SetActive (false);
 				spongeParent.GetComponent<BoxCollider> ().enabled = false;
 				GetComponent<BoxCollider> ().enabled = false;
 				spongeParent.GetComponent<UIDragObject> ().enabled = false;
